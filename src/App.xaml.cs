@@ -47,9 +47,9 @@ namespace SnowboardShop
                 try
                 {
                     string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
-                    // Quotes and CRLFs are changed so the message fits in the script's
+                    // Quotes and line breaks are changed so the message fits in the script's
                     // double-quoted string literal.
-                    errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n");
+                    errorMsg = errorMsg.Replace('"', '\'').Replace(Environment.NewLine, @"\n");
 
                     System.Windows.Browser.HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight 2 Application " + errorMsg + "\");");
                 }

@@ -449,37 +449,6 @@ namespace SnowboardShop
 
         }
 
-        private void Price_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
-        {
-            if (!loaded)
-            {
-                return;
-            }
-
-            if (IsDetails)
-            {
-                ShowAll();
-            }
-
-            // Products under the new limit are collapsed directly. Filter then recomputes every
-            // tile whenever at least one product passes both limits.
-            selectedPrice = e.NewValue;
-            foreach (Product aProduct in collection)
-            {
-                if (aProduct.Price < selectedPrice)
-                {
-                    aProduct.Visibility = Visibility.Collapsed;
-                }
-                else
-                {
-                    if (aProduct.Category > selectedCategory)
-                    {
-                        Filter();
-                    }
-                }
-            }
-        }
-
         private void Category_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             if (!loaded)

@@ -143,14 +143,4 @@ namespace SnowboardShop
             ThumbImage.Height = 125;
         }
     }
-    //miejsce, w którym znajdzie się produkt (koszyk lub porównanie)
-    public enum ProductPlace
-    {
-        Basket, Compare
-    }
-    //przypisze nam grupę, do której należy produkt (mężczyźni, kobiety, dzieci)
-    public enum Target
-    {
-        Man,Woman,Child
-    }
 }

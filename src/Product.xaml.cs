@@ -284,4 +284,14 @@ namespace SnowboardShop
 
         #endregion
     }
+    //miejsce, w którym znajdzie się produkt (koszyk lub porównanie)
+    public enum ProductPlace
+    {
+        Basket, Compare
+    }
+    //przypisze nam grupę, do której należy produkt (mężczyźni, kobiety, dzieci)
+    public enum Target
+    {
+        Man,Woman,Child
+    }
 }
