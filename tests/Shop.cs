@@ -73,7 +73,7 @@ namespace SnowboardShop.Tests
             get
             {
                 List<Product> tiles = new List<Product>();
-                foreach (UIElement tile in ((System.Windows.Controls.Panel)Find<System.Windows.Controls.ScrollViewer>("ContentArea").Content).Children)
+                foreach (UIElement tile in browser.Gallery.Children)
                 {
                     tiles.Add((Product)tile);
                 }

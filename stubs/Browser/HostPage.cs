@@ -49,11 +49,16 @@ namespace Browser
         }
 
         /// <summary>
-        /// The N-th tile of the gallery.
+        /// The panel of product tiles, in gallery order.
         /// </summary>
+        public Panel Gallery
+        {
+            get { return (Panel)((ScrollViewer)Root.FindName("ContentArea")).Content; }
+        }
+
         public Product Tile(int index)
         {
-            return (Product)((Panel)((ScrollViewer)Root.FindName("ContentArea")).Content).Children[index];
+            return (Product)Gallery.Children[index];
         }
 
         #region Commands

@@ -186,7 +186,6 @@ namespace System.Windows.Input
 
     public class MouseButtonEventArgs : MouseEventArgs
     {
-        public bool Handled { get; set; }
     }
 
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);

@@ -59,13 +59,11 @@ namespace Telerik.Windows
         {
             get { return source; }
         }
-
-        public bool Handled { get; set; }
     }
 
     /// <summary>
-    /// Handlers of routed events, kept per element. A bubbling event goes from the element up its
-    /// parents until a handler marks it handled.
+    /// Handlers of routed events, kept per element. A bubbling event goes from the element up all
+    /// its parents.
     /// </summary>
     public static class RoutedEventExtensions
     {
@@ -92,7 +90,7 @@ namespace Telerik.Windows
 
         public static void RaiseEvent(this UIElement element, RadRoutedEventArgs args)
         {
-            for (UIElement target = element; target != null && !args.Handled; target = VisualTreeHelper.GetParent(target) as UIElement)
+            for (UIElement target = element; target != null; target = VisualTreeHelper.GetParent(target) as UIElement)
             {
                 Dictionary<RoutedEvent, List<Delegate>> table = handlers.GetOrCreateValue(target);
                 if (table.ContainsKey(args.RoutedEvent))
