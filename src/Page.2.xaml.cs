@@ -110,9 +110,8 @@ namespace SnowboardShop
 
             collection = new ObservableCollection<Product>();
             Assembly assembly = this.GetType().Assembly;
-            Stream stream = assembly.GetManifestResourceStream("SnowboardShop.Products.xml");
-            XmlReader reader = XmlReader.Create(stream);
-
+            using (Stream stream = assembly.GetManifestResourceStream("SnowboardShop.Products.xml"))
+            using (XmlReader reader = XmlReader.Create(stream))
             while (reader.Read())
             {
                 // Returns false at the end of the document, which ends the loop.
@@ -399,9 +398,9 @@ namespace SnowboardShop
 
         /// <summary>
         /// A product shows only when its target group is checked and both its price and its
-        /// category are strictly above the slider values. Checking New or Promotion also requires
+        /// category are at or above the slider values. Checking New or Promotion also requires
         /// that flag, and checking both requires both. At a price limit of 300, a product costing
-        /// exactly 300 is hidden. A Target outside the three cases leaves showEntry as the New and
+        /// exactly 300 is shown. A Target outside the three cases leaves showEntry as the New and
         /// Promotion tests set it.
         /// </summary>
         private void Filter()
@@ -417,23 +416,23 @@ namespace SnowboardShop
 
                 if (showNew)
                 {                    
-                    showEntry = showEntry && aProduct.NewModel && aProduct.Price > selectedPrice && aProduct.Category > selectedCategory;
+                    showEntry = showEntry && aProduct.NewModel && aProduct.Price >= selectedPrice && aProduct.Category >= selectedCategory;
                 }
                 if (showPromo)
                 {
-                    showEntry = showEntry && aProduct.Promotion && aProduct.Price > selectedPrice && aProduct.Category > selectedCategory;
+                    showEntry = showEntry && aProduct.Promotion && aProduct.Price >= selectedPrice && aProduct.Category >= selectedCategory;
                 }
     
                 switch (aProduct.Target)
                 {
                     case Target.Man:
-                        showEntry = showEntry && showMan && aProduct.Price > selectedPrice && aProduct.Category > selectedCategory;
+                        showEntry = showEntry && showMan && aProduct.Price >= selectedPrice && aProduct.Category >= selectedCategory;
                         break;
                     case Target.Woman:
-                        showEntry = showEntry && showWoman && aProduct.Price > selectedPrice && aProduct.Category > selectedCategory;
+                        showEntry = showEntry && showWoman && aProduct.Price >= selectedPrice && aProduct.Category >= selectedCategory;
                         break;
                     case Target.Child:
-                        showEntry = showEntry && showChild && aProduct.Price > selectedPrice && aProduct.Category > selectedCategory;
+                        showEntry = showEntry && showChild && aProduct.Price >= selectedPrice && aProduct.Category >= selectedCategory;
                         break;
                 }
 

@@ -134,8 +134,6 @@ namespace SnowboardShop
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            loaded = true;
-
             LoadProducts();
         }
 
@@ -186,6 +184,7 @@ namespace SnowboardShop
             }
 
             ContentArea.Content = panel;
+            loaded = true;
         }
 
         private void BackToAll_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -419,7 +418,7 @@ namespace SnowboardShop
 
         private void Filter()
         {
-            // Check box and slider handlers can run before UserControl_Loaded has set loaded.
+            // Check box and slider handlers can run before the catalogue has arrived and set loaded.
             if (!loaded)
                 return;
 
@@ -431,37 +430,37 @@ namespace SnowboardShop
                 if (showNew)
                 {
                     result = result && child.NewModel;
-                    result = result && (child.Price > selectedPrice && child.Category > selectedCategory);
+                    result = result && (child.Price >= selectedPrice && child.Category >= selectedCategory);
                 }
 
                 if (showPromo)
                 {
                     result = result && child.Promotion;
-                    result = result && (child.Price > selectedPrice && child.Category > selectedCategory);
+                    result = result && (child.Price >= selectedPrice && child.Category >= selectedCategory);
                 }
 
                 switch (child.Target)
                 {
                     case Target.Man:
                         result = result && showMan;
-                        result = result && (child.Price > selectedPrice && child.Category > selectedCategory);
+                        result = result && (child.Price >= selectedPrice && child.Category >= selectedCategory);
 
                         break;
                     case Target.Woman:
                         result = result && showWoman;
-                        result = result && (child.Price > selectedPrice && child.Category > selectedCategory);
+                        result = result && (child.Price >= selectedPrice && child.Category >= selectedCategory);
 
                         break;
                     case Target.Child:
                         result = result && showChild;
-                        result = result && (child.Price > selectedPrice && child.Category > selectedCategory);
+                        result = result && (child.Price >= selectedPrice && child.Category >= selectedCategory);
 
                         break;
                 }
 
-                // Both ranges are exclusive. With the default price range 0 to 500, a board priced
-                // exactly 500 is hidden, and so is a board priced 0.
-                result = result && (child.Price > startSelectedPrice && child.Price < endSelectedPrice && child.Category > startSelectedCategory && child.Category < endSelectedCategory);
+                // Both ranges are inclusive. With the default price range 0 to 500, a board priced
+                // exactly 500 is shown, and so is a board priced 0.
+                result = result && (child.Price >= startSelectedPrice && child.Price <= endSelectedPrice && child.Category >= startSelectedCategory && child.Category <= endSelectedCategory);
 
 
                 if(result)
@@ -636,8 +635,7 @@ namespace SnowboardShop
 
             foreach (Product child in collection)
             {
-                // The slider bounds are inclusive here, but the later Filter pass applies them
-                // exclusively.
+                // The slider bounds are inclusive here, as in the later Filter pass.
                 if (startSelectedCategory > child.Category || child.Category > endSelectedCategory)
                 {
                     child.Visibility = Visibility.Collapsed;

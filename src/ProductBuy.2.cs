@@ -52,6 +52,7 @@ namespace SnowboardShop
             Stream sourceStream = this.GetType().Assembly.GetManifestResourceStream("SnowboardShop.ProductBuy.xaml");
             StreamReader sourceReader = new StreamReader(sourceStream);
             String source = sourceReader.ReadToEnd();
+            sourceReader.Close();
             ControlTemplate template = XamlReader.Load(source) as ControlTemplate;
             this.Template = template;
             // The template is applied in the constructor so the template parts exist before any

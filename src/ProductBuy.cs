@@ -26,6 +26,7 @@ namespace SnowboardShop
             System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream("SnowboardShop.ProductBuy.xaml");
             System.IO.StreamReader reader = new System.IO.StreamReader(s);
             string template = reader.ReadToEnd();
+            reader.Close();
             ControlTemplate controlTemplate = System.Windows.Markup.XamlReader.Load(template) as ControlTemplate;
             this.Template = controlTemplate;
             // Applying the template here fills the part fields before any property can be set. The

@@ -1,5 +1,8 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
+using Browser;
 using Xunit;
 
 namespace SnowboardShop.Tests
@@ -27,25 +30,40 @@ namespace SnowboardShop.Tests
         }
 
         [Fact]
-        public void PriceRangeShowsTheBoardsStrictlyInsideAndItsLabel()
+        public void CheckBoxToggledBeforeTheCatalogueArrivesIsNoError()
+        {
+            // Runs on the UI dispatcher after the start, while GetItems is still pending.
+            Dispatcher.Current.BeginInvoke(delegate
+            {
+                Dispatcher.Current.BeginInvoke(delegate { ((CheckBox)HostPage.Find(Application.Current.RootVisual, "Men")).IsChecked = false; });
+            });
+            using (Shop shop = new Shop())
+            {
+                Assert.DoesNotContain("script:", shop.Output);
+                Assert.Equal(Shop.Items.Count, shop.Shown.Count);
+            }
+        }
+
+        [Fact]
+        public void PriceRangeShowsTheBoardsWithinItsBoundsAndItsLabel()
         {
             using (Shop shop = new Shop())
             {
                 int boundary = shop.Tiles[0].Price;
                 shop.Do("select RadPriceSlider " + boundary + " 400");
                 Assert.Equal(boundary + " x 400", shop.Find<TextBlock>("RadPriceSliderValue").Text);
-                Assert.Equal(shop.Where(delegate(Product p) { return p.Price > boundary && p.Price < 400; }), shop.Shown);
-                Assert.DoesNotContain(shop.Tiles[0].ProductName, shop.Shown);
+                Assert.Equal(shop.Where(delegate(Product p) { return p.Price >= boundary && p.Price <= 400; }), shop.Shown);
+                Assert.Contains(shop.Tiles[0].ProductName, shop.Shown);
             }
         }
 
         [Fact]
-        public void CategoryRangeShowsTheBoardsStrictlyInside()
+        public void CategoryRangeShowsTheBoardsWithinItsBounds()
         {
             using (Shop shop = new Shop())
             {
                 shop.Do("select RadCategorySlider 20 60");
-                Assert.Equal(shop.Where(delegate(Product p) { return p.Category > 20 && p.Category < 60; }), shop.Shown);
+                Assert.Equal(shop.Where(delegate(Product p) { return p.Category >= 20 && p.Category <= 60; }), shop.Shown);
             }
         }
 
@@ -55,10 +73,10 @@ namespace SnowboardShop.Tests
             using (Shop shop = new Shop())
             {
                 shop.Do("slide PriceSlider 200");
-                Assert.Equal(shop.Where(delegate(Product p) { return p.Price > 200; }), shop.Shown);
+                Assert.Equal(shop.Where(delegate(Product p) { return p.Price >= 200; }), shop.Shown);
 
                 shop.Do("slide PriceSlider 0", "slide CategorySlider 50");
-                Assert.Equal(shop.Where(delegate(Product p) { return p.Category > 50; }), shop.Shown);
+                Assert.Equal(shop.Where(delegate(Product p) { return p.Category >= 50; }), shop.Shown);
             }
         }
 
