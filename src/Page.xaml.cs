@@ -107,27 +107,27 @@ namespace SnowboardShop
             // scrolls back toward the start.
             if (ContentArea.ComputedVerticalScrollBarVisibility == Visibility.Visible)
             {
-                double d = ContentArea.VerticalOffset - args.Delta * WHEEL_RATIO;
+                double offset = ContentArea.VerticalOffset - args.Delta * WHEEL_RATIO;
                 // Only the far end is clamped here.
-                if (d > ContentArea.ScrollableHeight)
+                if (offset > ContentArea.ScrollableHeight)
                 {
                     ContentArea.ScrollToVerticalOffset(ContentArea.ScrollableHeight);
                 }
                 else
                 {
-                    ContentArea.ScrollToVerticalOffset(d);
+                    ContentArea.ScrollToVerticalOffset(offset);
                 }
             }
             else
             {
-                double d = ContentArea.HorizontalOffset - args.Delta * WHEEL_RATIO;
-                if (d > ContentArea.ScrollableWidth)
+                double offset = ContentArea.HorizontalOffset - args.Delta * WHEEL_RATIO;
+                if (offset > ContentArea.ScrollableWidth)
                 {
                     ContentArea.ScrollToHorizontalOffset(ContentArea.ScrollableWidth);
                 }
                 else
                 {
-                    ContentArea.ScrollToHorizontalOffset(d);
+                    ContentArea.ScrollToHorizontalOffset(offset);
                 }
             }
         }

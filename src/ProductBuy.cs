@@ -23,8 +23,8 @@ namespace SnowboardShop
         {
             // The template is read from the embedded resource "SnowboardShop.ProductBuy.xaml"
             // rather than from a theme style.
-            System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream("SnowboardShop.ProductBuy.xaml");
-            System.IO.StreamReader reader = new System.IO.StreamReader(s);
+            System.IO.Stream stream = this.GetType().Assembly.GetManifestResourceStream("SnowboardShop.ProductBuy.xaml");
+            System.IO.StreamReader reader = new System.IO.StreamReader(stream);
             string template = reader.ReadToEnd();
             reader.Close();
             ControlTemplate controlTemplate = System.Windows.Markup.XamlReader.Load(template) as ControlTemplate;
