@@ -254,8 +254,7 @@ namespace SnowboardShop
             ProductDetails.Visibility = Visibility.Visible;
             pricePanel.Visibility = Visibility.Visible;
 
-            Point price = new Point(0, -10);
-            AnimateLocation(pricePanel, price, timeSpeed);
+            AnimateLocation(pricePanel, new Point(0, -10), timeSpeed);
         }
 
         private void showDetails(Product product)

@@ -27,8 +27,7 @@ namespace SnowboardShop
             System.IO.StreamReader reader = new System.IO.StreamReader(stream);
             string template = reader.ReadToEnd();
             reader.Close();
-            ControlTemplate controlTemplate = System.Windows.Markup.XamlReader.Load(template) as ControlTemplate;
-            this.Template = controlTemplate;
+            this.Template = System.Windows.Markup.XamlReader.Load(template) as ControlTemplate;
             // Applying the template here fills the part fields before any property can be set. The
             // change callbacks below dereference those fields and would throw if they were still
             // null.
