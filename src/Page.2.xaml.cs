@@ -235,9 +235,8 @@ namespace SnowboardShop
             ProductDetails.Visibility = Visibility.Visible;
             pricePanel.Visibility = Visibility.Visible;
 
-            Point point = new Point(0, -10);
             // Slides the price panel from its hidden offset of -400 down to -10.
-            AnimateLocation(pricePanel, point, timeSpeed);
+            AnimateLocation(pricePanel, new Point(0, -10), timeSpeed);
         }
 
         private void showDetails(Product product)

@@ -53,8 +53,7 @@ namespace SnowboardShop
             StreamReader sourceReader = new StreamReader(sourceStream);
             String source = sourceReader.ReadToEnd();
             sourceReader.Close();
-            ControlTemplate template = XamlReader.Load(source) as ControlTemplate;
-            this.Template = template;
+            this.Template = XamlReader.Load(source) as ControlTemplate;
             // The template is applied in the constructor so the template parts exist before any
             // property callback runs.
             this.ApplyTemplate();
